@@ -94,7 +94,7 @@ namespace GenericMVC.Controllers
 
         public ActionResult GetDbContextCode(string id)
         {
-            string text = System.IO.File.ReadAllText("App_Data\\dbcontext.template");
+            string text = System.IO.File.ReadAllText("App_Data/dbcontext.template");
 
             string templateModelC = "";
             string templateDbSet = "";

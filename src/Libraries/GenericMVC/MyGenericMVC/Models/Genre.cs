@@ -12,7 +12,7 @@ namespace GenericMVC.Models
         [Required]
         public String Name { get; set; }
 
-        public ICollection<BookInGenre> BookInGenre { get; set; }
+        public ICollection<BookInGenre> BookInGenre { get; set; } = new List<BookInGenre>();
 
         [Display(Name = "Books")]
         public String Books

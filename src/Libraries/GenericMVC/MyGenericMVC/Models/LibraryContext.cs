@@ -58,30 +58,29 @@ namespace GenericMVC.Models
 
         public List<KeyValuePair<object, string>> GetTable(Type type)
         {
-            Type type1 = this.GetType();
-            var lColumn = type1.GetProperties().ToList();
-            var aux = lColumn.Where(i => i.PropertyType.GenericTypeArguments.Any() && i.PropertyType.GenericTypeArguments.First() == type).FirstOrDefault();
-            var lrer = aux?.GetValue(this);
+            Type contextType = this.GetType();
+            var properties = contextType.GetProperties().ToList();
+            var dbSetProperty = properties.Where(i => i.PropertyType.GenericTypeArguments.Any() && i.PropertyType.GenericTypeArguments.First() == type).FirstOrDefault();
+            var dbSet = dbSetProperty?.GetValue(this);
 
             Dictionary<Object, String> keys = new Dictionary<object, string>();
-            var k = type.GetProperties().First(i => i.CustomAttributes.Any(j => j.AttributeType == typeof(KeyAttribute)));
-            foreach (Base l in (IEnumerable<Object>)lrer)
+            var keyProperty = type.GetProperties().First(i => i.CustomAttributes.Any(j => j.AttributeType == typeof(KeyAttribute)));
+            foreach (Base row in (IEnumerable<Object>)dbSet)
             {
-               keys.Add(k.GetValue(l), l.ToString());
+               keys.Add(keyProperty.GetValue(row), row.ToString());
             }
 
-            var lColumn1 = keys.ToList();
-            return lColumn1;
+            return keys.ToList();
         }
 
         public IEnumerable<Object> GetTable(Type type, bool cast = true)
         {
-            Type type1 = this.GetType();
-            var lColumn = type1.GetProperties().ToList();
-            var aux = lColumn.Where(i => i.PropertyType.GenericTypeArguments.Any() && i.PropertyType.GenericTypeArguments.First() == type).FirstOrDefault();
-            var lrer = aux?.GetValue(this);
+            Type contextType = this.GetType();
+            var properties = contextType.GetProperties().ToList();
+            var dbSetProperty = properties.Where(i => i.PropertyType.GenericTypeArguments.Any() && i.PropertyType.GenericTypeArguments.First() == type).FirstOrDefault();
+            var dbSet = dbSetProperty?.GetValue(this);
 
-            return (IEnumerable<Object>)lrer;
+            return (IEnumerable<Object>)dbSet;
 
         }
     }

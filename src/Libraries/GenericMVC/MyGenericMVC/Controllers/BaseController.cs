@@ -30,9 +30,9 @@ namespace GenericMVC.Controllers
         {
             base.OnActionExecuting(context);
 
-            var executingAssebly = typeof(BaseController<T>).Assembly;
+            var executingAssembly = typeof(BaseController<T>).Assembly;
 
-            var classes = executingAssebly.GetTypes();
+            var classes = executingAssembly.GetTypes();
 
 
             List<Type> controllers = classes.Where(i => i.BaseType != null && i.BaseType.Name.Contains("GenericController")).ToList();
@@ -99,8 +99,8 @@ namespace GenericMVC.Controllers
             string templateModelC = "";
             string templateDbSet = "";
 
-            var executingAssebly = typeof(BaseController<T>).Assembly;
-            var list = executingAssebly.GetTypes().Where(i => i.BaseType == typeof(Base));
+            var executingAssembly = typeof(BaseController<T>).Assembly;
+            var list = executingAssembly.GetTypes().Where(i => i.BaseType == typeof(Base));
             foreach (var type in list)
             {
                 templateDbSet += ($"public DbSet<{type.Name}> {type.Name} " + "{ get; set; }\r\n");
@@ -112,9 +112,7 @@ namespace GenericMVC.Controllers
             text = text.Replace("{modelC}", templateModelC);
 
 
-            ActionResult test = File(Encoding.UTF8.GetBytes(text), "text/plain");
-
-            return test;
+            return File(Encoding.UTF8.GetBytes(text), "text/plain");
         }
 
         public ActionResult GetDataTypes()
@@ -126,9 +124,7 @@ namespace GenericMVC.Controllers
                 str += value + "\r\n";
 
 
-            ActionResult test = File(Encoding.UTF8.GetBytes(str), "text/plain");
-
-            return test;
+            return File(Encoding.UTF8.GetBytes(str), "text/plain");
         }
     }
 }

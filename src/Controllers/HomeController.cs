@@ -9,10 +9,10 @@ namespace GenericMVC.Controllers
     public class HomeController : BaseController<LibraryContext>
     {
         public HomeController(
-            LibraryContext _context,
+            LibraryContext context,
             IConfiguration config
             )
-            : base(_context, config)
+            : base(context, config)
         {
 
         }
